@@ -43,9 +43,7 @@ public class CAsteroidGenerator : MonoBehaviour {
 			// Top speed grows with distance: at x=500 and difficulty 2, vitMin is -(75+100) =
 			// -175.
 			vitMin = -1 * (75 + (int)(avatar.position.x * difficulty / 10f));
-			// The int overload of Random.Range excludes its upper bound, so with Length - 1 the
-			// last entry, Chaos, is never picked here.
-			SendMessage(patterns[Random.Range(0, patterns.Length - 1)]);
+			SendMessage(patterns[Random.Range(0, patterns.Length)]);
 			// Waves come one second sooner each time, from 9 seconds down to a floor of 1.
 			baseIntervalle -= 1f;
 			baseIntervalle = Mathf.Max(baseIntervalle, 1);
