@@ -4,7 +4,11 @@ using UnityScript.Lang;
 [System.Serializable]
 public class HighScores : MonoBehaviour {
 
-	public virtual void Awake () {}
+	public GUIText guitext;
+
+	public virtual void Awake () {
+		guitext.text = PlayerPrefs.GetString("highscoreName") + " " + PlayerPrefs.GetInt("highscore");
+	}
 
 	public virtual void Update () {
 	    // Releasing any of the five steering keys returns to the main menu.

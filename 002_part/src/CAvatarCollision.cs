@@ -15,7 +15,7 @@ public class CAvatarCollision : MonoBehaviour {
 	IEnumerator EnterScore ()
 {
 	// Movement stops at once; score entry opens after the 2-second fade has finished.
-	GetComponent<CAvatarMovement>().enabled = false;
+	GetComponent<AvatarMovement>().enabled = false;
 	yield return new WaitForSeconds (2);
 	GetComponent<CTypingScore>().enabled = true;
 }
