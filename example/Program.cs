@@ -6,9 +6,10 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 public static class Levels {
-	// With firstPart, the Game level carries the first part's asteroids, generator and collisions.
-	public static void Register (bool firstPart) {
-		Engine.SetLevels(("MainMenu", MainMenu), ("Game", () => Game(firstPart)), ("Leaderboard", Leaderboard));
+	// With unprefixed, the Game level carries AsteroidGenerator, AsteroidMovement with a Halo and
+	// Collisions in place of the C-prefixed asteroid scripts and CAvatarCollision.
+	public static void Register (bool unprefixed) {
+		Engine.SetLevels(("MainMenu", MainMenu), ("Game", () => Game(unprefixed)), ("Leaderboard", Leaderboard));
 	}
 
 	static void MainMenu () {
@@ -19,7 +20,7 @@ public static class Levels {
 		new GameObject("Leaderboard").AddComponent<HighScores>().guitext = new GameObject("BestText").AddComponent<GUIText>();
 	}
 
-	static void Game (bool firstPart) {
+	static void Game (bool unprefixed) {
 		GameObject avatar = new GameObject("Avatar") { tag = "Player" };
 		avatar.transform.rotation = Quaternion.Euler(0, 0, 90);
 		avatar.AddComponent<Rigidbody>();
@@ -33,7 +34,7 @@ public static class Levels {
 		asteroid.tag = "Asteroid";
 		asteroid.AddComponent<Rigidbody>();
 		asteroid.AddComponent<Collider>();
-		if (firstPart) {
+		if (unprefixed) {
 			avatar.AddComponent<Collisions>();
 			asteroid.AddComponent<AsteroidMovement>();
 			asteroid.AddComponent<Halo>();
@@ -88,7 +89,7 @@ public static class Program {
 	// Each line is a frame: +K presses key K, -K releases it, >text types text then Enter,
 	// wN runs N more frames after it.
 	public static void Main (string[] args) {
-		Levels.Register(args.Contains("001"));
+		Levels.Register(args.Contains("unprefixed"));
 		Application.LoadLevel("MainMenu");
 		Engine.Frame();
 		Console.WriteLine(Levels.Status());

@@ -8,8 +8,8 @@ using Object = UnityEngine.Object;
 
 // One test a job of JOBS.md, then the rules they rest on, through the levels the example builds.
 public class JobTests {
-	static void Open (string level, bool firstPart = false) {
-		Levels.Register(firstPart);
+	static void Open (string level, bool unprefixed = false) {
+		Levels.Register(unprefixed);
 		PlayerPrefs.DeleteAll();
 		Random.InitState(7);
 		Application.LoadLevel(level);
@@ -37,10 +37,10 @@ public class JobTests {
 
 	static GameObject Spawn (float x, float y, Vector3 direction) {
 		GameObject generator = GameObject.Find("Generator");
-		CAsteroidGenerator second = generator.GetComponent<CAsteroidGenerator>();
-		GameObject prefab = second != null ? second.asteroid : generator.GetComponent<AsteroidGenerator>().asteroid;
+		CAsteroidGenerator formations = generator.GetComponent<CAsteroidGenerator>();
+		GameObject prefab = formations != null ? formations.asteroid : generator.GetComponent<AsteroidGenerator>().asteroid;
 		GameObject asteroid = (GameObject)Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
-		if (second != null)
+		if (formations != null)
 			asteroid.GetComponent<CAsteroidMovement>().direction = direction;
 		else
 			asteroid.GetComponent<AsteroidMovement>().direction = direction;
@@ -181,7 +181,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void FirstPartWaves_EveryFiveSecondsAhead () {
+	public void AsteroidGenerator_WavesEveryFiveSecondsAhead () {
 		Open("Game", true);
 		List<(float time, int size)> waves = Waves(1);
 		Assert.All(GameObject.FindGameObjectsWithTag("Asteroid"), a => Assert.InRange(a.transform.position.x, 75, 149));
@@ -206,7 +206,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void FirstPartAsteroid_HaloOnWhenAimedAtPlayer () {
+	public void AsteroidHalo_OnWhenAimedAtPlayer () {
 		Open("Game", true);
 		GameObject asteroid = Spawn(20, 0, new Vector3(-100, 0, 0));
 		asteroid.GetComponent<Halo>().enabled = false;
@@ -216,7 +216,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void FirstPartAsteroid_HaloOffWhenRayMeetsOtherOrNothing () {
+	public void AsteroidHalo_OffWhenRayMeetsOtherOrNothing () {
 		Open("Game", true);
 		GameObject towardsDeathZone = Spawn(20, 5, new Vector3(0, 100, 0));
 		GameObject away = Spawn(20, -5, new Vector3(100, 0, 0));
@@ -301,7 +301,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void FirstPartCrash_RemovesBothAndRestarts () {
+	public void Collisions_CrashRemovesBothAndRestarts () {
 		Open("Game", true);
 		GameObject avatar = Avatar;
 		Frames(10);
@@ -317,7 +317,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void FirstPartCollisions_RemoveOtherObjects () {
+	public void Collisions_RemoveOtherObjects () {
 		Open("Game", true);
 		GameObject[] asteroids = { Spawn(30, 10, Vector3.zero), Spawn(30.5f, 10, Vector3.zero), Spawn(30, 20, Vector3.zero) };
 		Engine.Frame();
