@@ -50,7 +50,7 @@ public class AsteroidGenerator : MonoBehaviour {
 				generationFunction = "generationLevel5";
 				break;
 		}
-		Debug.Log(("generation function: " + generationFunction));
+		Debug.Log("generation function: " + generationFunction);
 	}
 	
 	/// <summary>

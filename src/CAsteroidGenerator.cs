@@ -56,7 +56,7 @@ public class CAsteroidGenerator : MonoBehaviour {
 	
 void Chaos () {
 	// One extra asteroid per 100 units travelled; at x=350 with difficulty 2 that is 3+10 = 13.
-	float rapport = (float)avatar.position.x / 100;
+	float rapport = avatar.position.x / 100;
 	
 	int count = (int)rapport;
 	count += baseGeneration;
@@ -122,7 +122,7 @@ void CroixDiagonale () {
 	GameObject go = Instantiate(asteroid, new Vector3(avatar.position.x + 100f,avatar.position.y, avatar.position.z), Quaternion.identity) as GameObject;
 	CAsteroidMovement cam = go.GetComponent<CAsteroidMovement>();
 	// Centre asteroid moves at exactly vitMin with no random spread.
-	cam.direction = new Vector3 ((vitMin), 0f, 0f);
+	cam.direction = new Vector3 (vitMin, 0f, 0f);
 	
 	// Two passes at offsets 3 and 5 along both diagonals of the y-z plane.
 	while (i < 8) {
@@ -162,7 +162,7 @@ void H () {
 	
 	GameObject go = Instantiate(asteroid, new Vector3(avatar.position.x + 100f,avatar.position.y, avatar.position.z), Quaternion.identity) as GameObject;
 	CAsteroidMovement cam = go.GetComponent<CAsteroidMovement>();
-	cam.direction = new Vector3 ((vitMin), 0f, 0f);
+	cam.direction = new Vector3 (vitMin, 0f, 0f);
 	
 	// i goes 1 then 6, so two columns of five are placed, at z+3 then at z-3.
 	while (i < 10) {
@@ -208,7 +208,7 @@ void HAllonge () {
 	
 	GameObject go = Instantiate(asteroid, new Vector3(avatar.position.x + 100f,avatar.position.y, avatar.position.z), Quaternion.identity) as GameObject;
 	CAsteroidMovement cam = go.GetComponent<CAsteroidMovement>();
-	cam.direction = new Vector3 ((vitMin), 0f, 0f);
+	cam.direction = new Vector3 (vitMin, 0f, 0f);
 	
 	// Same two passes as H but rotated: rows at y+3 and y-3, spread along z.
 	while (i < 10) {

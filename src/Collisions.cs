@@ -32,11 +32,11 @@ public class Collisions : MonoBehaviour {
 		}else{
 			if(col.rigidbody != null){ 
 				if( col.rigidbody.gameObject.tag == "Asteroid"){ 
-					Destroy(( gameObject));
+					Destroy(gameObject);
 				}
 			}if(col.collider != null) {
 				if(col.collider.gameObject.tag == "DeathZone"){
-					Destroy(( gameObject));
+					Destroy(gameObject);
 				}
 			}
 		}

@@ -16,6 +16,6 @@ public class Score : MonoBehaviour {
 	public virtual void Update () {
 		// Score is distance along x times 100, so x = 12.345 shows 1234.
 		score = (int)(transform.position.x * 100);
-		guitext.text =  string.Empty + score;		
+		guitext.text = score.ToString();		
 	}
 }
