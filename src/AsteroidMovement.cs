@@ -10,7 +10,7 @@ public class AsteroidMovement : MonoBehaviour {
 	public Vector3 direction = new Vector3(0,0,0);
 	private Transform avatar;
 	
-	private RaycastHit isColliding;
+	private RaycastHit hit;
 
 
 	public virtual void Awake () {
@@ -25,9 +25,9 @@ public class AsteroidMovement : MonoBehaviour {
 
 		// Casts along the launch direction, so the halo lights only when the asteroid is aimed at
 		// the Player.
-		if(Physics.Raycast(transform.position,direction,out isColliding))
+		if(Physics.Raycast(transform.position,direction,out hit))
 		{
-			if(isColliding.transform.tag == "Player")
+			if(hit.transform.tag == "Player")
 			{
 				Debug.Log("colliding avatar!!");
 				((Behaviour)GetComponent("Halo")).enabled = true;
